@@ -1,0 +1,7 @@
+namespace QuataBex.Ads
+{
+    public enum AdType
+    {
+        REWARDVIDEO
+    }
+}

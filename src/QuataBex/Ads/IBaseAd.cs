@@ -1,0 +1,9 @@
+namespace QuataBex.Ads
+{
+    internal interface IBaseAd
+    {
+        void Load();
+        void Show();
+        bool NeedRefresh();
+    }
+}

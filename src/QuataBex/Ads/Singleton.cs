@@ -1,0 +1,29 @@
+using Tencent.GDT;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace QuataBex.Ads
+{
+    public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+    {
+        public static T Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = FindObjectOfType<T>();
+                    if (instance == null)
+                    {
+                        GameObject obj = new GameObject(typeof(T).Name);
+                        instance = obj.AddComponent<T>();
+                        DontDestroyOnLoad(obj);
+                        Debug.Log("已创建该管理类单例：" + typeof(T).Name);
+                    }
+                }
+                return instance;
+            }
+        }
+        private static T instance;
+    }
+}
