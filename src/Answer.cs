@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using DentedPixel;
 
 /// <summary>
 /// Pooled critter view: rises while the player answers, turns down at the "up" trigger, and costs a

@@ -4,9 +4,18 @@ using UnityEngine;
 /// 单例基类，所有单例都继承它。
 /// </summary>
 /// <typeparam name="T">单例类型</typeparam>
-public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
+public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
     private static T instance;
+
+    /// <summary>
+    /// 场景中的实例即为单例
+    /// </summary>
+    protected virtual void Awake()
+    {
+        instance = this as T;
+    }
+
     public static T Instance
     {
         get

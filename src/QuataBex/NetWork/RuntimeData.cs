@@ -44,46 +44,49 @@ namespace QuataBex.NetWork
 
         internal void SaveLoginData()
         {
-            var result = AES.AESEncryptor(Newtonsoft.Json.JsonConvert.SerializeObject(LoginData), "<LOGIN_DATA_AES_KEY>");
+            var result = AES.AESEncryptor(Newtonsoft.Json.JsonConvert.SerializeObject(LoginData), "QMU51tx/JxCtDidJbEb+7EKMShklQjSNAv8yibhU1Vc=");
             PersistenceUtils.Save("1C31B577726F8F92", result);
         }
 
         internal void LoadLoginData()
         {
-            var result = AES.AESDecryptor(PersistenceUtils.Load<string>("1C31B577726F8F92"), "<LOGIN_DATA_AES_KEY>");
+            var result = AES.AESDecryptor(PersistenceUtils.Load<string>("1C31B577726F8F92"), "QMU51tx/JxCtDidJbEb+7EKMShklQjSNAv8yibhU1Vc=");
             LoginData = Newtonsoft.Json.JsonConvert.DeserializeObject<LoginData>(result);
         }
 
         internal void SaveUserData()
         {
-            var result = AES.AESEncryptor(Newtonsoft.Json.JsonConvert.SerializeObject(UserData), "<USER_DATA_AES_KEY>");
+            var result = AES.AESEncryptor(Newtonsoft.Json.JsonConvert.SerializeObject(UserData), "/jZ+O5rI5cnsqwPigNboew6tA3im1iSgzN6cW/fRqRs=");
             PersistenceUtils.Save(LoginData.UserId, result);
         }
 
         internal void LoadUserData()
         {
-            var result = AES.AESDecryptor(PersistenceUtils.Load<string>(LoginData.UserId), "<USER_DATA_AES_KEY>");
+            var result = AES.AESDecryptor(PersistenceUtils.Load<string>(LoginData.UserId), "/jZ+O5rI5cnsqwPigNboew6tA3im1iSgzN6cW/fRqRs=");
             UserData = Newtonsoft.Json.JsonConvert.DeserializeObject<UserData>(result);
         }
 
         internal void SaveAuth()
         {
-            var result = AES.AESEncryptor(Newtonsoft.Json.JsonConvert.SerializeObject(Auth), "<AUTH_AES_KEY>");
+            var result = AES.AESEncryptor(Newtonsoft.Json.JsonConvert.SerializeObject(Auth), "G3LAYbUpYhXyGhb+Y/p+EyPW+wt+mICSMxuQMWGP4yY=");
             PersistenceUtils.Save("449C54959C03C3D0", result);
         }
 
         internal void LoadAuth()
         {
-            var result = AES.AESDecryptor(PersistenceUtils.Load<string>("449C54959C03C3D0"), "<AUTH_AES_KEY>");
+            var result = AES.AESDecryptor(PersistenceUtils.Load<string>("449C54959C03C3D0"), "G3LAYbUpYhXyGhb+Y/p+EyPW+wt+mICSMxuQMWGP4yY=");
             Auth = Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, LoginParams>>(result);
         }
     }
 
     internal static class HttpRequest
     {
+        //服务器地址，可由环境变量 GAME_SERVER 指定
+        private static readonly string server = System.Environment.GetEnvironmentVariable("GAME_SERVER") ?? "http://203.0.113.10/hit/";
+
         internal static string HttpGet(string api)
         {
-            var httpWebRequest = (System.Net.HttpWebRequest)System.Net.HttpWebRequest.Create("http://203.0.113.10/hit/"+api);
+            var httpWebRequest = (System.Net.HttpWebRequest)System.Net.HttpWebRequest.Create(server + api);
             httpWebRequest.Method = "GET";
             httpWebRequest.ContentType = "text/html;charset=UTF-8";
             System.Net.HttpWebResponse response;
@@ -106,7 +109,7 @@ namespace QuataBex.NetWork
 
         internal static string HttpPost(string api, string value)
         {
-            string url = "http://203.0.113.10/hit/" + api;
+            string url = server + api;
             string result = "";
             var httpWebRequest = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
             httpWebRequest.Method = "POST";

@@ -1,0 +1,114 @@
+// Stand-in for the engine's UI library (UnityEngine.UI): texts, images, buttons, input fields,
+// sliders and scrollbars, with the events the game listens to. Nothing is drawn.
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+        public Color color = Color.white;
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+    }
+
+    public class Text : Graphic
+    {
+        public string text = "";
+    }
+
+    public class Image : Graphic
+    {
+        private float m_FadeFrom = 1, m_FadeTo = 1, m_FadeDuration;
+        private double m_FadeStart;
+
+        /// <summary>The alpha shown while a cross fade runs; the color is left as it is.</summary>
+        public float shownAlpha
+        {
+            get
+            {
+                double t = m_FadeDuration <= 0 ? 1 : (Time.s_Unscaled - m_FadeStart) / m_FadeDuration;
+                return t >= 1 ? m_FadeTo : m_FadeFrom + (m_FadeTo - m_FadeFrom) * (float)t;
+            }
+        }
+
+        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
+        {
+            m_FadeFrom = shownAlpha;
+            m_FadeTo = alpha;
+            m_FadeDuration = duration;
+            m_FadeStart = Time.s_Unscaled;
+        }
+    }
+
+    public class Selectable : MonoBehaviour
+    {
+        public bool interactable = true;
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+    }
+
+    public class InputField : Selectable
+    {
+        public class OnChangeEvent : UnityEvent<string> { }
+        public OnChangeEvent onValueChanged = new OnChangeEvent();
+
+        /// <summary>The Text that shows what is typed.</summary>
+        public Text textComponent;
+        private string m_Text = "";
+
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                if (m_Text == (value ?? "")) return;
+                m_Text = value ?? "";
+                if (textComponent != null) textComponent.text = m_Text;
+                onValueChanged.Invoke(m_Text);
+            }
+        }
+    }
+
+    public class Slider : Selectable
+    {
+        public class SliderEvent : UnityEvent<float> { }
+        public SliderEvent onValueChanged = new SliderEvent();
+        private float m_Value;
+
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                value = Mathf01(value);
+                if (m_Value == value) return;
+                m_Value = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        internal static float Mathf01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
+    }
+
+    public class Scrollbar : Selectable
+    {
+        public class ScrollEvent : UnityEvent<float> { }
+        public ScrollEvent onValueChanged = new ScrollEvent();
+        private float m_Value;
+
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                value = Slider.Mathf01(value);
+                if (m_Value == value) return;
+                m_Value = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+    }
+}
