@@ -75,6 +75,7 @@ static void Screen()
         for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
         if (go.GetComponent<Button>() != null) Console.WriteLine(path + " [Button]");
         if (go.GetComponent<InputField>() != null) Console.WriteLine(path + " [InputField] " + go.GetComponent<InputField>().text);
-        if (go.GetComponent<Text>() != null) Console.WriteLine(path + ": " + go.GetComponent<Text>().text);
+        Text text = go.GetComponent<Text>();
+        if (text != null) Console.WriteLine(path + (text.color.a < 1 ? $" (alpha {text.color.a:F2})" : "") + ": " + text.text);
     }
 }

@@ -329,9 +329,9 @@ public class UILogin : View
     private bool countRegular(string count)
     {
         string pattern = @"
-    (?=.*[0-9])                     #必须包含数字
+    ^(?=.*[0-9])                    #必须包含数字
     (?=.*[a-zA-Z])                  #必须包含小写或大写字母
-    .{2,12}                         #至少2个字符，最多12个字符
+    .{2,12}$                        #至少2个字符，最多12个字符
     ";
 
         return Regex.IsMatch(count, pattern, RegexOptions.Multiline | RegexOptions.IgnorePatternWhitespace);
@@ -345,9 +345,9 @@ public class UILogin : View
     {
         
         string pattern = @"
-    (?=.*[0-9])                     #必须包含数字
+    ^(?=.*[0-9])                    #必须包含数字
     (?=.*[a-zA-Z])                  #必须包含小写或大写字母
-    .{6,16}                         #至少6个字符，最多16个字符
+    .{6,16}$                        #至少6个字符，最多16个字符
     ";
 
         //IgnorePatternWhitespace - 忽略表达式中的非转义空白并启用由#标记的注释。

@@ -3,8 +3,11 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -23,12 +26,18 @@ public sealed class Play : IDisposable
 
     public Play(string version = "1.0", int coins = 3)
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        port = FreePort();
         Server = new GameServer(port, version, coins);
         Start();
+    }
+
+    public static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int free = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return free;
     }
 
     /// <summary>Starts the game again, with the same data folder and server.</summary>
@@ -55,15 +64,38 @@ public sealed class Play : IDisposable
         example.BeginOutputReadLine();
     }
 
-    /// <summary>Runs one command and returns what the game printed meanwhile.</summary>
-    public string Do(string command)
+    /// <summary>Runs commands and returns what the game printed meanwhile.</summary>
+    public string Do(params string[] commands)
     {
-        example.StandardInput.WriteLine(command);
+        foreach (string command in commands) example.StandardInput.WriteLine(command);
         example.StandardInput.WriteLine("wait 0");
         example.StandardInput.Flush();
         StringBuilder printed = new StringBuilder();
         while (output.TryTake(out string line, TimeSpan.FromSeconds(60)) && line != "> wait 0") printed.AppendLine(line);
         return printed.ToString();
+    }
+
+    /// <summary>Opens the registration panel and registers, as a player types it.</summary>
+    public string Register(string account, string password, string confirm)
+    {
+        return Do("tap Panel/optBar/regist", "type RegistPanel/inputPannel/count/InputField " + account,
+            "type RegistPanel/inputPannel/password/InputField " + password,
+            "type RegistPanel/inputPannel/confirmpassword/InputField " + confirm, "tap RegistPanel/optBar/regist");
+    }
+
+    public string Login(string account, string password)
+    {
+        return Do("type Panel/inputPannel/count/InputField " + account, "type Panel/inputPannel/password/InputField " + password, "tap Panel/optBar/login");
+    }
+
+    /// <summary>Asks the server directly, as the account, for the data of a GET.</summary>
+    public string Ask(string account, string password, string api)
+    {
+        using HttpClient http = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}/hit/") };
+        string hash = Convert.ToHexStringLower(SHA512.HashData(Encoding.UTF8.GetBytes(password)));
+        string login = http.PostAsync("login", new StringContent($"phoneNumber={account}&password={hash}", Encoding.UTF8, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result;
+        string token = JsonDocument.Parse(login).RootElement.GetProperty("data").GetProperty("token").GetString();
+        return JsonDocument.Parse(http.GetStringAsync(api + (api.Contains('?') ? "&" : "?") + "token=" + token).Result).RootElement.GetProperty("data").ToString();
     }
 
     private void Stop()

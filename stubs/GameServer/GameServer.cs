@@ -8,7 +8,9 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.Encodings.Web;
 using System.Text.Json;
+using System.Text.Unicode;
 using System.Threading;
 using System.Web;
 
@@ -55,7 +57,7 @@ public sealed class GameServer : IDisposable
                 reply = Answer(context.Request.HttpMethod, context.Request.Url.AbsolutePath.Substring("/hit/".Length),
                     HttpUtility.ParseQueryString(context.Request.Url.Query), HttpUtility.ParseQueryString(body));
             }
-            byte[] bytes = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(reply));
+            byte[] bytes = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(reply, new JsonSerializerOptions { Encoder = JavaScriptEncoder.Create(UnicodeRanges.All) }));
             context.Response.ContentType = "application/json; charset=utf-8";
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
