@@ -341,12 +341,12 @@ public class Answer : View
         {
             if (Singleton<Game>.Instance.a_ObjectPool.UnspawnAll())
             {
+                // Stage bonus: one point for each critter cleared.
+                gameModel.score += gameModel.answerList.Count;
                 gameModel.answerList.Clear();
                 Debug.Log("进入下一关");
 
 
-                // answerList was cleared just above, so this adds zero.
-                gameModel.score += gameModel.answerList.Count;
                 gameModel.stage++;
 
                 Singleton<Game>.Instance.a_Sound.PlayEffectMusic("changeStage");
@@ -452,9 +452,8 @@ public class Answer : View
         int index = 0;
         if (gameModel.answerList.Count>1)
         {
-             // Random.Range(int,int) excludes its top, so the last entry of answerList is never
-             // chosen while more than one exists.
-             index = Random.Range(0, gameModel.answerList.Count-1);
+             // Random.Range(int,int) excludes its top, so every entry of answerList can be chosen.
+             index = Random.Range(0, gameModel.answerList.Count);
         }
         if (gameModel.answerList.Count<=1)
         {

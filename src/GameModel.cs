@@ -180,9 +180,9 @@ public class GameModel : Model
         // Clear keeps the same list object, so anything holding a reference sees it empty.
         answerList.Clear();
 
-        // Unlike answerList, this gets a new list of eleven slots, 0 to 10. Earlier references
+        // Unlike answerList, this gets a new list of the twelve lanes, 0 to 11. Earlier references
         // keep the old contents.
-        postionMap = new List<int> { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 };
+        postionMap = new List<int> { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11 };
 
     }
 

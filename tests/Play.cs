@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -86,6 +87,23 @@ public sealed class Play : IDisposable
     public string Login(string account, string password)
     {
         return Do("type Panel/inputPannel/count/InputField " + account, "type Panel/inputPannel/password/InputField " + password, "tap Panel/optBar/login");
+    }
+
+    /// <summary>A new player: registers, logs in and reaches the start menu.</summary>
+    public void LogIn()
+    {
+        Do("wait 3");
+        Register("abc123", "pass123", "pass123");
+        Login("abc123", "pass123");
+        Do("wait 1");
+    }
+
+    /// <summary>The number that answers the question on the screen.</summary>
+    public int Answer()
+    {
+        Match question = Regex.Match(Do("screen"), @"question: (\d+)(.)(\d+)=\?");
+        int a = int.Parse(question.Groups[1].Value), b = int.Parse(question.Groups[3].Value);
+        return question.Groups[2].Value switch { "X" => a * b, "+" => a + b, "-" => a - b, _ => a / b };
     }
 
     /// <summary>Asks the server directly, as the account, for the data of a GET.</summary>
