@@ -20,8 +20,9 @@ while ((line = Console.ReadLine()) != null)
             case "wait": Host.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
             case "tap": Tap(words[1]); break;
             case "type": Find(words[1]).GetComponent<InputField>().text = words.Length > 2 ? words[2] : ""; break;
+            case "drag": Drag(Find(words[1]), float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture)); break;
             case "screen": Screen(); break;
-            default: Console.WriteLine("[host] commands: wait S, tap PATH|NUMBER, type PATH TEXT, screen"); break;
+            default: Console.WriteLine("[host] commands: wait S, tap PATH|NUMBER, type PATH TEXT, drag PATH VALUE, screen"); break;
         }
     }
     catch (Exception e)
@@ -66,7 +67,14 @@ static System.Collections.Generic.IEnumerable<GameObject> Tree(GameObject go)
     }
 }
 
-/// <summary>Each active object with a Text, InputField or Button: its path and what it shows.</summary>
+/// <summary>Drags a slider or a scrollbar to a value from 0 to 1.</summary>
+static void Drag(GameObject go, float value)
+{
+    if (go.GetComponent<Slider>() != null) go.GetComponent<Slider>().value = value;
+    else go.GetComponent<Scrollbar>().value = value;
+}
+
+/// <summary>Each active object with a Text, InputField, Button, Slider or Scrollbar: its path and what it shows.</summary>
 static void Screen()
 {
     foreach (GameObject go in Objects())
@@ -75,6 +83,8 @@ static void Screen()
         for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
         if (go.GetComponent<Button>() != null) Console.WriteLine(path + " [Button]");
         if (go.GetComponent<InputField>() != null) Console.WriteLine(path + " [InputField] " + go.GetComponent<InputField>().text);
+        if (go.GetComponent<Slider>() != null) Console.WriteLine(path + $" [Slider] {go.GetComponent<Slider>().value:F2}");
+        if (go.GetComponent<Scrollbar>() != null) Console.WriteLine(path + $" [Scrollbar] {go.GetComponent<Scrollbar>().value:F2}");
         Text text = go.GetComponent<Text>();
         if (text != null) Console.WriteLine(path + (text.color.a < 1 ? $" (alpha {text.color.a:F2})" : "") + ": " + text.text);
     }

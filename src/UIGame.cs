@@ -85,6 +85,9 @@ public class UIGame : View
 
                 if ((data as string).Equals("success"))
                 {
+                    //复活成功：关闭结束面板，恢复时间
+                    Singleton<PlayerManager>.Instance.gameover.gameObject.SetActive(false);
+                    Time.timeScale = 1;
                 }
 
                 break;

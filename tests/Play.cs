@@ -106,14 +106,19 @@ public sealed class Play : IDisposable
         return question.Groups[2].Value switch { "X" => a * b, "+" => a + b, "-" => a - b, _ => a / b };
     }
 
-    /// <summary>Asks the server directly, as the account, for the data of a GET.</summary>
-    public string Ask(string account, string password, string api)
+    /// <summary>
+    /// Asks the server directly, as another client would: registers the account if it is new, logs
+    /// in, then GETs the api's data, or POSTs the form to it.
+    /// </summary>
+    public string Ask(string account, string password, string api, string form = null)
     {
         using HttpClient http = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}/hit/") };
-        string hash = Convert.ToHexStringLower(SHA512.HashData(Encoding.UTF8.GetBytes(password)));
-        string login = http.PostAsync("login", new StringContent($"phoneNumber={account}&password={hash}", Encoding.UTF8, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result;
-        string token = JsonDocument.Parse(login).RootElement.GetProperty("data").GetProperty("token").GetString();
-        return JsonDocument.Parse(http.GetStringAsync(api + (api.Contains('?') ? "&" : "?") + "token=" + token).Result).RootElement.GetProperty("data").ToString();
+        string credentials = $"phoneNumber={account}&password={Convert.ToHexStringLower(SHA512.HashData(Encoding.UTF8.GetBytes(password)))}";
+        Func<string, string, string> post = (path, body) => http.PostAsync(path, new StringContent(body, Encoding.UTF8, "application/x-www-form-urlencoded")).Result.Content.ReadAsStringAsync().Result;
+        post("register", credentials);
+        string token = JsonDocument.Parse(post("login", credentials)).RootElement.GetProperty("data").GetProperty("token").GetString();
+        api += (api.Contains('?') ? "&" : "?") + "token=" + token;
+        return JsonDocument.Parse(form == null ? http.GetStringAsync(api).Result : post(api, form)).RootElement.GetProperty("data").ToString();
     }
 
     private void Stop()

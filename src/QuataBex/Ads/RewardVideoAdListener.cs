@@ -48,6 +48,7 @@ namespace QuataBex.Ads
 
         public void OnAdClosed()
         {
+            rewardVideo.isAdClose = true;
             if (!rewardVideo.canReward)
             {
                 ToastHelper.ShowToast("需要完整看完视频", false);
