@@ -24,7 +24,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public override string ToString() { return $"({x:F2}, {y:F2}, {z:F2})"; }
     }
 
     public struct Quaternion
@@ -32,7 +31,7 @@ namespace UnityEngine
         public float x, y, z, w;
         public static readonly Quaternion identity = new Quaternion { w = 1 };
 
-        /// <summary>Only the zero rotation the scripts use is kept exactly; others keep their angles in x, y, z.</summary>
+        /// <summary>Keeps the angles as they are given; nothing is rotated here.</summary>
         public static Quaternion Euler(Vector3 euler) { return new Quaternion { x = euler.x, y = euler.y, z = euler.z, w = 1 }; }
     }
 
@@ -60,7 +59,6 @@ namespace UnityEngine
         public static int frameCount;
         internal static double s_Time, s_Unscaled;
         public static float deltaTime { get { return timeScale / 60f; } }
-        public static float time { get { return (float)s_Time; } }
     }
 
     public static class Debug
@@ -186,11 +184,10 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         private readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
-        public string state;
+        private string m_State;
 
         public void SetBool(string name, bool value) { m_Bools[name] = value; }
-        public bool GetBool(string name) { return m_Bools.TryGetValue(name, out bool value) && value; }
-        public void Play(string stateName) { state = stateName; }
+        public void Play(string stateName) { m_State = stateName; }
     }
 
     public class Rigidbody2D : Component

@@ -111,7 +111,7 @@ namespace UnityEngine
         {
             if (!mb.gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!");
                 return null;
             }
             Coroutine co = new Coroutine { routine = routine, owner = mb };
