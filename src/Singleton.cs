@@ -50,8 +50,8 @@ public class NormalSingleton<T> where T : class, new()
 
             T t = new T();
             // A MonoBehaviour created with new has no GameObject, so such types must use
-            // MonoSingleton.
-            if (t is MonoBehaviour) Debug.LogError("Mono类请使用MonoSingleton");
+            // Singleton.
+            if (t is MonoBehaviour) Debug.LogError("Mono类请使用Singleton");
             instance = t;
             return instance;
         }

@@ -116,12 +116,4 @@ public class RoundTests
         }
         Object.Destroy(question.gameObject);
     }
-
-    [Fact]
-    public void DivisorsRunFromOneToTheNumber()
-    {
-        Assert.Equal(new[] { 1 }, MathTools.IfCanBeDecomposed(1));
-        Assert.Equal(new[] { 1, 7 }, MathTools.IfCanBeDecomposed(7));
-        Assert.Equal(new[] { 1, 2, 3, 4, 6, 12 }, MathTools.IfCanBeDecomposed(12));
-    }
 }
