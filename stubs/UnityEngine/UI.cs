@@ -83,14 +83,12 @@ namespace UnityEngine.UI
             get { return m_Value; }
             set
             {
-                value = Mathf01(value);
+                value = System.Math.Clamp(value, 0f, 1f);
                 if (m_Value == value) return;
                 m_Value = value;
                 onValueChanged.Invoke(value);
             }
         }
-
-        internal static float Mathf01(float v) { return v < 0 ? 0 : v > 1 ? 1 : v; }
     }
 
     public class Scrollbar : Selectable
@@ -104,7 +102,7 @@ namespace UnityEngine.UI
             get { return m_Value; }
             set
             {
-                value = Slider.Mathf01(value);
+                value = System.Math.Clamp(value, 0f, 1f);
                 if (m_Value == value) return;
                 m_Value = value;
                 onValueChanged.Invoke(value);
