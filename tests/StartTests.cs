@@ -10,6 +10,7 @@ public class StartTests
 
         string shown = play.Do("wait 0.2") + play.Do("screen");
         Assert.Contains("[toast] 当前服务器版本为2.0，请更新！", shown);
+        Assert.DoesNotContain("[exception]", shown);
         Assert.Contains("Panel/optBar/login [Button]", shown);
         Assert.Contains("Panel/inputPannel/password/InputField [InputField]", shown);
         Assert.DoesNotContain("RegistPanel/", shown);

@@ -17,6 +17,6 @@ namespace QuataBex.NetWork
             ToastHelper.ShowToast($"[ErrorOnCheckJWT]\tCode={responseHeader.Code}\tMsg={responseHeader.Msg}", false);
             return false;
         }
-        private readonly string api = "jwt?token=" + Singleton<RuntimeData>.Instance.LoginData.Token;
+        private string api => "jwt?token=" + Singleton<RuntimeData>.Instance.LoginData?.Token;
     }
 }
