@@ -57,6 +57,18 @@ public class LoginTests
     }
 
     [Fact]
+    public void WithTheServerDownTheStartAndALoginReportTheFailure()
+    {
+        using Play play = new Play();
+        play.Server.Dispose();
+        string shown = play.Do("wait 3") + play.Login("abc123", "pass123");
+        Assert.DoesNotContain("[exception]", shown);
+        Assert.Contains("[toast] 检查版本出错", shown);
+        Assert.Contains("[toast] [ErrorOnLogin]", shown);
+        Assert.Contains("display message\t账号或密码错误", shown);
+    }
+
+    [Fact]
     public void TheSavedLoginLetsTheNextStartStraightIn()
     {
         using Play play = new Play();

@@ -97,6 +97,11 @@ namespace QuataBex.NetWork
             catch(System.Net.WebException ex)
             {
                 response = ex.Response as System.Net.HttpWebResponse;
+                if(response == null)
+                {
+                    //没有收到服务器的响应（无法连接、超时等），以错误码返回
+                    return new Newtonsoft.Json.Linq.JObject { ["code"] = ex.Status.ToString(), ["msg"] = ex.Message }.ToString();
+                }
             }
             System.IO.Stream myResponseStream = response.GetResponseStream();
             System.IO.StreamReader myStreamReader = new System.IO.StreamReader(myResponseStream, System.Text.Encoding.UTF8);
@@ -130,6 +135,11 @@ namespace QuataBex.NetWork
             catch(System.Net.WebException ex)
             {
                 response = ex.Response as System.Net.HttpWebResponse;
+                if(response == null)
+                {
+                    //没有收到服务器的响应（无法连接、超时等），以错误码返回
+                    return new Newtonsoft.Json.Linq.JObject { ["code"] = ex.Status.ToString(), ["msg"] = ex.Message }.ToString();
+                }
             }
             using(System.IO.StreamReader reader = new System.IO.StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8))
             {
