@@ -8,8 +8,9 @@ namespace QuataBex.Ads
     {
         private readonly String posId;
         private readonly RewardVideoAd rewardVideoAd;
-        internal bool isLoaded = false;
-        internal bool isError = false;
+        //由SDK的线程回调写入，主线程等待时读取
+        internal volatile bool isLoaded = false;
+        internal volatile bool isError = false;
         internal bool isAdClose = false;
         internal bool canReward = false;
         private bool volumeOn = true;
@@ -26,6 +27,7 @@ namespace QuataBex.Ads
             if (!isLoaded || NeedRefresh())//如果当前缓存不可用就加载广告
             {
                 isLoaded = false;
+                isError = false;
                 rewardVideoAd.LoadAd();
             }
         }
