@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using QuataBex.Ads;
+using UnityEngine;
 using Xunit;
 
 public class AdAndRatingTests
@@ -51,6 +52,11 @@ public class AdAndRatingTests
     [Fact]
     public void TheAdManagerLoadsShowsAndReportsARewardedVideoOnce()
     {
+        Assert.False(new GameObject("AdManager").AddComponent<AdManager>().CheckStatus(AdType.REWARDVIDEO, "reborn", "over"));
+        AdManager preloaded = new GameObject("AdManager").AddComponent<AdManager>();
+        preloaded.PreLoadAd(AdType.REWARDVIDEO, "reborn");
+        Assert.True(preloaded.CheckStatus(AdType.REWARDVIDEO, "reborn", "ok"));
+
         AdManager ads = QuataBex.Ads.Singleton<AdManager>.Instance;
         Assert.True(ads.Init());
         ads.PreLoadAd(AdType.REWARDVIDEO, "reborn");

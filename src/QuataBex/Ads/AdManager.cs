@@ -36,6 +36,10 @@ namespace QuataBex.Ads
         /// <param name="adName">广告名称（比如reborn）</param>
         public void PreLoadAd(AdType adType, string adName)
         {
+            if (!isInit)
+            {
+                Init();
+            }
             if (adType == AdType.REWARDVIDEO)
             {
                 PreLoadRewardVideo(adName);
@@ -44,6 +48,10 @@ namespace QuataBex.Ads
 
         public bool CheckStatus(AdType adType, string adName, string status)
         {
+            if (!isInit)
+            {
+                Init();
+            }
             bool ok = false;
             if (adType == AdType.REWARDVIDEO)
             {
