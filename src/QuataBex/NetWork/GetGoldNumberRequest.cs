@@ -19,6 +19,6 @@ namespace QuataBex.NetWork
             ToastHelper.ShowToast($"[GetGoldNumberRequest]\tCode={responseHeader.Code}\tMsg={responseHeader.Msg}", false);
             return int.MinValue;
         }
-        private readonly string api = "api/v1/user/goldNumber?token=" + Singleton<RuntimeData>.Instance.LoginData.Token;
+        private string api => "api/v1/user/goldNumber?token=" + Singleton<RuntimeData>.Instance.LoginData.Token;
     }
 }

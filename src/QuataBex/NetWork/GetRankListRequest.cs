@@ -25,7 +25,7 @@ namespace QuataBex.NetWork
             JObject rankListJson = JObject.Parse(value);
             userDatas = JsonConvert.DeserializeObject<List<UserData>>(rankListJson["data"].ToString());
         }
-        private readonly string api = "api/v1/rank/rankList?token="+Singleton<RuntimeData>.Instance.LoginData.Token;
+        private string api => "api/v1/rank/rankList?token="+Singleton<RuntimeData>.Instance.LoginData.Token;
         internal List<UserData> userDatas=new List<UserData>(50);
     }
 }

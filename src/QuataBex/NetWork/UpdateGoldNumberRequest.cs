@@ -17,6 +17,6 @@ namespace QuataBex.NetWork
             ToastHelper.ShowToast($"[UpdateGoldNumberRequest]\tCode={responseHeader.Code}\tMsg={responseHeader.Msg}", false);
             return false;
         }
-        private readonly string api = "api/v1/user/goldNumber?token=" + Singleton<RuntimeData>.Instance.LoginData.Token;
+        private string api => "api/v1/user/goldNumber?token=" + Singleton<RuntimeData>.Instance.LoginData.Token;
     }
 }

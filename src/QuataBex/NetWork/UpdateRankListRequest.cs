@@ -15,6 +15,6 @@ namespace QuataBex.NetWork
             ToastHelper.ShowToast($"[ErrorOnUpdateRankList]\tCode={responseHeader.Code}\tMsg={responseHeader.Msg}", false);
             return false;
         }
-        private readonly string api = "api/v1/rank/rankList?token=" + Singleton<RuntimeData>.Instance.LoginData.Token;
+        private string api => "api/v1/rank/rankList?token=" + Singleton<RuntimeData>.Instance.LoginData.Token;
     }
 }

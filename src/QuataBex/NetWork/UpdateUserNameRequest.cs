@@ -6,7 +6,7 @@ namespace QuataBex.NetWork
     {
         internal bool UpdateUserName(string username)
         {
-            ResponseHeader responseHeader=HttpUtil.GetResponseHeader(HttpRequest.HttpPost(api, $"username={username}"));
+            ResponseHeader responseHeader=HttpUtil.GetResponseHeader(HttpRequest.HttpPost(api, $"username={System.Uri.EscapeDataString(username)}"));
             if (responseHeader.Code.Equals("200"))//修改成功
             {
                 return true;
@@ -14,6 +14,6 @@ namespace QuataBex.NetWork
             ToastHelper.ShowToast($"[ErrorOnUpdateUserName]\tCode={responseHeader.Code}\tMsg={responseHeader.Msg}", false);
             return false;
         }
-        private readonly string api = "api/v1/user/username?token=" + Singleton<RuntimeData>.Instance.LoginData.Token;
+        private string api => "api/v1/user/username?token=" + Singleton<RuntimeData>.Instance.LoginData?.Token;
     }
 }
