@@ -58,6 +58,9 @@ namespace QuataBex.NetWork
         {
             if (Singleton<RuntimeData>.Instance.Auth.ContainsKey(Singleton<RuntimeData>.Instance.LoginData.UserId))
             {
+                //已保存的账号记下这次登录的密码
+                Singleton<RuntimeData>.Instance.Auth[Singleton<RuntimeData>.Instance.LoginData.UserId].Password = password;
+                Singleton<RuntimeData>.Instance.SaveAuth();
                 return;
             }
             LoginParams loginParams =new()
