@@ -51,7 +51,11 @@ namespace QuataBex.NetWork
 
         public int GetRankNum()
         {
-            Singleton<GetRankNumRequest>.Instance.GetRankNum();
+            if (!Singleton<GetRankNumRequest>.Instance.GetRankNum())
+            {
+                //请求失败时按未上榜（0）返回
+                return 0;
+            }
             return Singleton<GetRankNumRequest>.Instance.RankNum + 1;
         }
 
