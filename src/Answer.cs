@@ -412,7 +412,8 @@ public class Answer : View
             Debug.Log("正确\n答案为" + Singleton<PlayerManager>.Instance.trueAnswer + "选择为" + target);
             Singleton<Game>.Instance.a_Sound.PlayEffectMusic("ClickCorrectRat");
             StartCoroutine(stunRat());
-            StartCoroutine(slowRat());
+            // Started by name, so a wrong tap's speedUp can stop it.
+            StartCoroutine("slowRat");
             // Reward grows with critters on screen and stage; 3 critters in stage 2 score 6.
             gameModel.score += gameModel.answerList.Count * gameModel.stage;
             Singleton<PlayerManager>.Instance.Score.text = "" + gameModel.score;

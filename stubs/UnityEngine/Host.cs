@@ -107,14 +107,14 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
+        internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string name = null)
         {
             if (!mb.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + mb.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine { routine = routine, owner = mb };
+            Coroutine co = new Coroutine { routine = routine, owner = mb, name = name };
             mb.coroutines.Add(co);
             Step(co);
             return co;
@@ -195,6 +195,7 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
+        internal string name;
         internal object wait;
         internal double resumeAt;
         internal int frame;

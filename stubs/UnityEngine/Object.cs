@@ -238,10 +238,15 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 
-        /// <summary>
-        /// Stops only coroutines started by name; the scripts start none that way, so nothing stops.
-        /// </summary>
-        public void StopCoroutine(string methodName) { }
+        /// <summary>Starts the coroutine method of that name (private ones too), so it can be stopped by name.</summary>
+        public Coroutine StartCoroutine(string methodName)
+        {
+            IEnumerator routine = (IEnumerator)GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
+            return Host.StartCoroutine(this, routine, methodName);
+        }
+
+        /// <summary>Stops only the coroutines started by that name.</summary>
+        public void StopCoroutine(string methodName) { coroutines.RemoveAll(co => co.name == methodName); }
     }
 
     public class Transform : Component
