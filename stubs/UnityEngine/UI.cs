@@ -72,10 +72,10 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    /// <summary>What Slider and Scrollbar share here: a value from 0 to 1 that reports each change.</summary>
+    public abstract class ValueBar : Selectable
     {
-        public class SliderEvent : UnityEvent<float> { }
-        public SliderEvent onValueChanged = new SliderEvent();
+        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
         private float m_Value;
 
         public float value
@@ -91,22 +91,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Selectable
-    {
-        public class ScrollEvent : UnityEvent<float> { }
-        public ScrollEvent onValueChanged = new ScrollEvent();
-        private float m_Value;
+    public class Slider : ValueBar { }
 
-        public float value
-        {
-            get { return m_Value; }
-            set
-            {
-                value = System.Math.Clamp(value, 0f, 1f);
-                if (m_Value == value) return;
-                m_Value = value;
-                onValueChanged.Invoke(value);
-            }
-        }
-    }
+    public class Scrollbar : ValueBar { }
 }
