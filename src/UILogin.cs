@@ -77,11 +77,11 @@ public class UILogin : View
                     //registpanel
                     RegistPanel = GameObject.Find("RegistPanel");
                     //确认注册
-                    RegistPanel.transform.Find("optBar" + "").transform.Find("regist").GetComponent<Button>().onClick.AddListener(delegate {
+                    RegistPanel.transform.Find("optBar").transform.Find("regist").GetComponent<Button>().onClick.AddListener(delegate {
                         registConfirm();
                     });
                     //取消注册
-                    RegistPanel.transform.Find("optBar" + "").transform.Find("return").GetComponent<Button>().onClick.AddListener(delegate {
+                    RegistPanel.transform.Find("optBar").transform.Find("return").GetComponent<Button>().onClick.AddListener(delegate {
                         registCancel();
                     });
                     //输入账号

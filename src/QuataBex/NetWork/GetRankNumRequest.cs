@@ -25,6 +25,6 @@ namespace QuataBex.NetWork
             JObject rankListJson = JObject.Parse(value);
             RankNum = int.Parse(rankListJson["data"]["rankNum"].ToString());
         }
-        private string api => $"{"api/v1/rank/rankList/"}{Singleton<RuntimeData>.Instance.LoginData.UserId}?token={Singleton<RuntimeData>.Instance.LoginData.Token}";
+        private string api => $"api/v1/rank/rankList/{Singleton<RuntimeData>.Instance.LoginData.UserId}?token={Singleton<RuntimeData>.Instance.LoginData.Token}";
     }
 }

@@ -20,6 +20,6 @@ namespace QuataBex.NetWork
             ToastHelper.ShowToast($"[ErrorOnGetUsername]\tCode={responseHeader.Code}\tMsg={responseHeader.Msg}", false);
             return false;
         }
-        private string api => $"{"api/v1/user/username"}?token={Singleton<RuntimeData>.Instance.LoginData.Token}";
+        private string api => $"api/v1/user/username?token={Singleton<RuntimeData>.Instance.LoginData.Token}";
     }
 }
