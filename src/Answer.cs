@@ -304,7 +304,6 @@ public class Answer : View
     public IEnumerator stunRat()
     {
         this.gameObject.GetComponent<Button>().enabled = false;
-        float beforeSpeed = speed;
         speed = RatActualUpSpeed;
         redirect("up");
         this.gameObject.GetComponent<Button>().enabled = true;
@@ -487,7 +486,7 @@ public class Answer : View
         {
             Singleton<Game>.Instance.Die();
             // Revive price doubles each use: 1, 2, 4, 8 coins for revive counts 0..3.
-            int rebornGold = (int)System.Math.Pow(2f, (double)(gameModel.rebornTime));
+            int rebornGold = (int)System.Math.Pow(2f, gameModel.rebornTime);
             Singleton<PlayerManager>.Instance.gameover.gameObject.SetActive(true);
             GameObject.Find("gameover").transform.Find("Gameover").transform.Find("Text").GetComponent<Text>().text = "是否复活（需要" + rebornGold + "个猫币)";
             // timeScale 0 freezes WaitForSeconds coroutines and Update movement until a revive
@@ -519,7 +518,7 @@ public class Answer : View
     public void Reborn()
     {
         Debug.Log("尝试复活");
-        int rebornGold = (int)System.Math.Pow(2f, (double)(gameModel.rebornTime));
+        int rebornGold = (int)System.Math.Pow(2f, gameModel.rebornTime);
         Debug.Log(gameModel.rebornTime);
         Debug.Log(rebornGold);
 

@@ -71,7 +71,7 @@ public class AnswerManager : View
     {
         Debug.Log("尝试复活");
         // Same doubling price as the game-over text: 2^rebornTime coins.
-        int rebornGold = (int)System.Math.Pow(2f, (double)(gameModel.rebornTime));
+        int rebornGold = (int)System.Math.Pow(2f, gameModel.rebornTime);
         Debug.Log(gameModel.rebornTime);
         Debug.Log(rebornGold);
         if (RequestManager.Instance.GetGoldNumber() >= rebornGold)

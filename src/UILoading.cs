@@ -44,7 +44,6 @@ public class UILoading : View
         {
             case "EnterScene":
 
-                int index=(data as SceneArgs).sceneIndex;
                 break;
         }
     }
