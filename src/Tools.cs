@@ -4,20 +4,20 @@ using UnityEngine.UI;
 public static class Tools
 {
     /// <summary>
-    /// Builds a question "a op b=?" whose result is number; rectify picks ×, +, - or ÷ (rangeMax
+    /// Builds a question "a op b=?" whose result is number; operation picks ×, +, - or ÷ (rangeMax
     /// excluded) and retries until a branch accepts.
     /// </summary>
     public static void RandomForAlgorithm(int rangeMin, int rangeMax, int number)//生成随机式
     {
-        int rectify = 0;
+        int operation = 0;
         bool judge = false;
         int first = 0, second = 0;
         string sign = "";
 
         while (!judge)
         {
-            rectify = UnityEngine.Random.Range(rangeMin, rangeMax);
-            switch (rectify)
+            operation = UnityEngine.Random.Range(rangeMin, rangeMax);
+            switch (operation)
             {
                 case 0:
                     {
