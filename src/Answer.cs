@@ -41,12 +41,12 @@ public class Answer : View
         }
     }
 
+    bool isUnspawning;
 
     /// <summary>
     /// Entering "up" flips to the downward speed and arms the boom countdown; a revive flag lets
     /// the critter pass "down" without losing a life.
     /// </summary>
-    bool isUnspawning;
     private void OnTriggerEnter(Collider other)
     {
         

@@ -110,7 +110,7 @@ public class UILogin : View
                     Singleton<CyclicFall>.Instance.cyclicFall(GameObject.Find("bg").transform.Find("decoration2").GetComponent<Image>());
                     Singleton<CyclicFall>.Instance.cyclicFall(GameObject.Find("bg").transform.Find("decoration3").GetComponent<Image>());
 
-                    // These registration fields are looked up before line 285 hides RegistPanel.
+                    // These registration fields are looked up before RegistPanel is hidden below.
                     // Looking them up after that would fail.
                     RegistCount = GameObject.Find("RegistPanel").transform.Find("inputPannel").transform.Find("count").transform.Find("InputField").GetComponent<InputField>();
                     RegistPassword = GameObject.Find("RegistPanel").transform.Find("inputPannel").transform.Find("password").transform.Find("InputField").GetComponent<InputField>();
